@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Awake is empty; this adds no behaviour.
+/// </summary>
+public class GameCenterInit:MonoBehaviour
+{
+
+    void Awake()
+    {
+      
+    }
+
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace LANRIDOR
+{
+    public class CounterUpdater : MonoBehaviour
+    {
+        public CounterType counterType;
+
+        MenuManager mm;
+        GameManager gm;
+        bool isGame;
+        Text text;
+
+        /// <summary>
+        /// With no GameManager the counters read from MenuManager instead.
+        /// </summary>
+        void Start()
+        {
+            mm = FindObjectOfType<MenuManager>();
+            gm = FindObjectOfType<GameManager>();
+            if (gm != null)
+            {
+                isGame = true;
+            }
+            text = GetComponent<Text>();
+        }
+
+        void Update()
+        {
+            if (counterType == CounterType.Scores)
+            {
+                // The score is always read from the GameManager, so this needs one in the scene.
+                text.text = isGame ? gm.scores.ToString() : gm.scores.ToString();
+            }
+            else if (counterType == CounterType.Crystals)
+            {
+                text.text = isGame ? gm.crystals.ToString() : mm.crystals.ToString();
+            }
+            else if (counterType == CounterType.Xp)
+            {
+                text.text = isGame ? gm.xp.ToString() : mm.xp.ToString();
+            }
+        }
+    }
+}
