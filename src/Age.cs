@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Age : ScriptableObject
+{
+    public float scale = 1;
+}

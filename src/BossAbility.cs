@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a boss: its corpse is special food.
+/// </summary>
+public class BossAbility : Ability
+{
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace LANRIDOR
+{
+    /// <summary>
+    /// The menu's side of the saved progress.
+    /// </summary>
+    public class MenuManager : MonoBehaviour
+    {
+        public int crystals;
+        public int xp;
+
+        void Awake()
+        {
+            crystals = PlayerPrefs.GetInt("crystals");
+            xp = PlayerPrefs.GetInt("xp");
+        }
+    }
+}
