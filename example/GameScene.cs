@@ -184,7 +184,7 @@ public static class GameScene
         superMom.GetComponent<Animal>().mapMark = Go("MapMark", superMom.transform);
         superMom.SetActive(false);
         spawnSuperMom.superMom = superMom;
-        Animal("Boar", null, 1, new Vector3(2.5f, 0, 3), typeof(Health));
+        Animal("Boar", null, 1, new Vector3(2.5f, 0.5f, 3), typeof(Health));
         Animal("Cub", null, 0, new Vector3(-6, 0, -6), typeof(Health), typeof(AllyAbility), typeof(ChildAbility))
             .GetComponentsInChildren<ChildAbility>(true)[0].parent = allies;
 

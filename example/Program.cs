@@ -91,7 +91,8 @@ public static class Program
     static Type TypeNamed(string name)
     {
         string typeName = name.Split(':').Last();
-        return new[] { typeof(Player).Assembly, typeof(Object).Assembly }.SelectMany(a => a.GetTypes()).First(t => t.Name == typeName);
+        return new[] { typeof(Player).Assembly, typeof(Object).Assembly }.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == typeName)
+            ?? throw new ArgumentException("no type " + typeName);
     }
 
     /// <summary>
@@ -101,7 +102,8 @@ public static class Program
     {
         string[] parts = name.Split(':');
         return Object.FindObjectsOfType(TypeNamed(name), true).Cast<Component>()
-            .First(c => c.transform.root.name != "Assets" && (parts.Length == 1 || Under(c.transform, parts[0])));
+            .FirstOrDefault(c => c.transform.root.name != "Assets" && (parts.Length == 1 || Under(c.transform, parts[0])))
+            ?? throw new ArgumentException("no " + name + " in the scene");
     }
 
     static bool Under(Transform transform, string name)

@@ -28,7 +28,8 @@ public class JobTests
     public void AgesShopBuysTheNextAgeAndGrowsThePlayer()
     {
         Game.Start("crystals=60");
-        Game.Run("show AgesShop", "click AgesShop.UpgradeAge");
+        Assert.Equal("50", Game.Run("show AgesShop", "get AgePrice:Text.text"));
+        Game.Run("click AgesShop.UpgradeAge");
         Assert.Equal(1.3f, Player.Instance.transform.localScale.x, 3);
         Assert.Equal(10, GameManager.Instance.crystals);
         Assert.Equal(1, PlayerPrefs.GetInt("Customizable_AgeAbility_selected"));
@@ -142,14 +143,14 @@ public class JobTests
     [Fact]
     public void HealthTakesDamageFlashesDiesAndResurrects()
     {
-        Game.Start();
+        Game.Start("childsCount=3");
         Game.Run("click Health.ApplyDamage 30 true", "frames 1");
         Assert.True(UIController.Instance.damageFader.color.a > 0);
         Game.Run("frames 10", "click Health.Regen 5");
         Assert.Equal(0, UIController.Instance.damageFader.color.a);
         Assert.Equal(75, Game.Ability<Health>().Value);
         Assert.Equal("True", Game.Run("click Cub:Health.ApplyDamage 500 true"));
-        Assert.Equal(-1, PlayerPrefs.GetInt("childsCount"));
+        Assert.Equal(2, PlayerPrefs.GetInt("childsCount"));
         Game.Run("click Boar:Health.ApplyDamage 500 true", "frames 2399");
         Assert.Equal("(2.50, 0.00, 3.00)", Game.Get("Boar:Transform.position"));
         Assert.StartsWith("error", Game.Run("frames 2", "get Boar:Transform.position"));
@@ -219,7 +220,8 @@ public class JobTests
         Assert.Equal(75, Game.Ability<Endurance>().Value, 1);
         Assert.Equal("False", Game.Get("SuperAttackButton:Button.interactable"));
         Game.Ability<SuperAttackAbility>().level = 2;
-        Game.Run("frames 201", "click SuperAttackAbility.Act");
+        Assert.Equal("True", Game.Run("frames 201", "get SuperAttackButton:Button.interactable"));
+        Game.Run("click SuperAttackAbility.Act");
         Assert.Equal("30", Game.Get("Boar:Health.Value"));
         Game.Ability<Endurance>().Value = 20;
         Game.Run("click SuperAttackAbility.Act");
