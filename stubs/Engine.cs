@@ -11,7 +11,7 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
+        internal static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
 
         public virtual string name { get; set; }
 
@@ -55,17 +55,14 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0) => destroyQueue.Add((obj, Time.time + t));
 
-        internal static void DestroyDue(bool all)
+        internal static void DestroyDue()
         {
             foreach (var entry in destroyQueue.ToArray())
             {
-                if (all || Time.time >= entry.at)
+                if (Time.time >= entry.at)
                 {
                     destroyQueue.Remove(entry);
-                    if (!all)
-                    {
-                        DestroyImmediate(entry.obj);
-                    }
+                    DestroyImmediate(entry.obj);
                 }
             }
         }
@@ -433,7 +430,7 @@ namespace UnityEngine
             }
             GameObject.all.Clear();
             Coroutine.running.Clear();
-            Object.DestroyDue(true);
+            Object.destroyQueue.Clear();
             Physics.touching.Clear();
             UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.axes.Clear();
             Time.Reset();
@@ -474,7 +471,7 @@ namespace UnityEngine
                     b.Call("Update");
                 }
                 Coroutine.ResumeAll();
-                Object.DestroyDue(false);
+                Object.DestroyDue();
             }
         }
     }
