@@ -126,14 +126,13 @@ public static class GameScene
             dailyReward.dayImages[i].sprite = new Sprite { name = "Day" + (i + 1) };
         }
 
-        var counters = new List<CounterType> { CounterType.Crystals, CounterType.Xp };
+        var counters = new List<CounterType> { CounterType.Crystals, CounterType.Xp, CounterType.Scores };
         if (buildIndex == 0)
         {
             new GameObject("MenuManager", typeof(MenuManager));
         }
         else
         {
-            counters.Add(CounterType.Scores);
             BuildGame(ui, assets, player, trigger, ages, allies, spawnSuperMom);
         }
         foreach (CounterType type in counters)

@@ -161,6 +161,10 @@ public class AbilitiesShop : ShopPanel
 				// Unbought abilities are held off by the shop as a deactivator.
 				buyableAbility.ability.AddDeactivator(this);
 			}
+			else
+			{
+				buyableAbility.ability.RemoveDeactivator(this);
+			}
 		}
     }
 

@@ -91,8 +91,9 @@ public class Food : MonoBehaviour
                 }
                 else
                 {
-                    // Infinite food resets and can be eaten again.
+                    // Infinite food resets and can be eaten again; this bite still counts up to 1.
                     progress = 0;
+                    return 1 - begin;
                 }
             }
         }

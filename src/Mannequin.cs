@@ -42,6 +42,8 @@ public class Mannequin : Animal
         else
         {
             mannequin = shopItem.mannequin;
+            // Initialize makes a new texture below; the old one was this item's alone.
+            Destroy(mannequin.texture);
         }
         if (shopItem.mannequinTarget == null)
         {

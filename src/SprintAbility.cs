@@ -11,6 +11,7 @@ public class SprintAbility : PassiveAbility
 	private List<MoveAbility> moveAbilities;
 	private Endurance endurance;
 	private float startTime;
+	private float speedMultiplier;
 
 	public override void AbilityStart()
 	{
@@ -27,12 +28,12 @@ public class SprintAbility : PassiveAbility
 		if (!active && endurance.Value > 0)
 		{
 			RemoveDeactivator(this);
+			speedMultiplier = perLevelSpeedMultipliers[level];
 			foreach (var moveAbility in moveAbilities)
 			{
-				// Multiplying on Enable and dividing by the same level factor on Disable keeps the
-				// move speed balanced. If the level changes while sprinting, the restore uses the
-				// new factor.
-				moveAbility.speedMultiplyer *= perLevelSpeedMultipliers[level];
+				// Multiplying on Enable and dividing by the same factor on Disable keeps the move
+				// speed balanced, even if the level changes while sprinting.
+				moveAbility.speedMultiplyer *= speedMultiplier;
 			}
 			speedUpParticles.transform.position = animal.transform.position + Vector3.up * 2f;
 			speedUpParticles.transform.rotation = animal.transform.rotation;
@@ -47,7 +48,7 @@ public class SprintAbility : PassiveAbility
 			AddDeactivator (this);
 			foreach (var moveAbility in moveAbilities)
 			{
-				moveAbility.speedMultiplyer /= perLevelSpeedMultipliers[level];
+				moveAbility.speedMultiplyer /= speedMultiplier;
 			}
 			speedUpParticles.SetActive(false);
 		}

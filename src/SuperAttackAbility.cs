@@ -47,11 +47,10 @@ public class SuperAttackAbility : ActiveAbility
 			foreach (GameObject obj in triggerCollider.collidedObjects)
 			{
 				
-				// A destroyed object in the list ends the whole loop, so targets after it are
-				// skipped.
+				// A destroyed object in the list is skipped; targets after it are still hit.
 				if (obj == null)
 				{
-					return;
+					continue;
 				}
 				Animal animal = obj.GetComponent<Animal>();
 				if (animal != null)

@@ -78,6 +78,10 @@ namespace UnityEngine
                 c.gameObject.components.Remove(c);
                 c.Kill();
             }
+            else if (obj)
+            {
+                obj.destroyed = true;
+            }
         }
 
         public static T FindObjectOfType<T>() where T : Object

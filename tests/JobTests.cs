@@ -54,6 +54,12 @@ public class JobTests
             Assert.Same(item.camera.targetTexture, item.skinImage.texture);
             Assert.Equal(30 * Time.unscaledTime, mannequin.transform.eulerAngles.y, 2);
         }
+        AgesShopItem first = AgesShop.Instance.ageShopItems[0];
+        Texture old = first.skinImage.texture;
+        Mannequin.CreateMannequin(first);
+        Game.Run("frames 1");
+        Assert.True(old == null);
+        Assert.Same(first.camera.targetTexture, first.skinImage.texture);
     }
 
     [Fact]
@@ -79,6 +85,9 @@ public class JobTests
         Transform rig = Object.FindObjectOfType<CameraRig>().transform;
         Assert.Equal(Player.Instance.transform.eulerAngles.y, rig.eulerAngles.y, 2);
         Assert.Equal(40, rig.eulerAngles.x, 2);
+        Player.Instance.transform.eulerAngles = new Vector3(-30, 0, 0);
+        Game.Run("frames 1");
+        Assert.Equal(5, rig.eulerAngles.x, 2);
         Assert.Equal(0, (rig.position - Game.Ability<AgeAbility>().transform.parent.position - Player.Instance.transform.rotation * new Vector3(0, 2, 0)).magnitude, 2);
         Game.Run("click AgeAbility.SetCustom 2");
         Assert.Equal("(1.60, 1.60, 1.60)", Game.Get("Arm:Transform.localScale"));
@@ -174,8 +183,10 @@ public class JobTests
         Assert.StartsWith("error", Game.Get("Berries:Food.progress"));
         Game.Start();
         Object.FindObjectOfType<Food>().infinite = true;
+        Game.Ability<Satiety>().Value = 50;
         Game.Run("axis Vertical 1", "frames 50", "axis Vertical 0", "frames 20");
         Assert.Equal(10, GameManager.Instance.scores);
+        Assert.Equal(87.25f, Game.Ability<Satiety>().Value, 2);
         Assert.NotNull(Object.FindObjectOfType<Food>());
     }
 
@@ -199,11 +210,12 @@ public class JobTests
     [Fact]
     public void SprintSpeedsUpDrainsAndLocksWhenSpent()
     {
-        Game.Start();
+        Game.Start("crystals=15");
         Game.Run("click SprintAbility.Enable", "axis Vertical 1", "frames 20");
         Assert.Equal(1.5f, Game.Ability<MoveAbility>().speedMultiplyer);
         Assert.Equal(95, Game.Ability<Endurance>().Value, 1);
-        Game.Run("click Endurance.Change -94.5", "frames 4");
+        Game.Run("click AbilitiesShop.Upgrade 2", "click Endurance.Change -94.5", "frames 4");
+        Assert.Equal(1, Game.Ability<SprintAbility>().level);
         Assert.Equal("False", Game.Get("SprintButton:Button.interactable"));
         Assert.Equal(0.5f, Game.Ability<MoveAbility>().speedMultiplyer);
         Game.Run("axis Vertical 0", "frames 4");
@@ -214,7 +226,11 @@ public class JobTests
     public void SuperAttackHurtsEnemiesInReachByLevelAndCoolsDown()
     {
         Game.Start();
-        Game.Run("axis Horizontal 1", "frames 22", "axis Horizontal 0", "click SuperAttackAbility.Act");
+        Game.Run("axis Horizontal 1", "frames 22", "axis Horizontal 0");
+        GameObject gone = new GameObject("Gone");
+        Object.DestroyImmediate(gone);
+        Game.Ability<SuperAttackAbility>().triggerCollider.collidedObjects.Insert(0, gone);
+        Game.Run("click SuperAttackAbility.Act");
         Assert.Equal("75", Game.Get("Boar:Health.Value"));
         Assert.Equal("0.75", Game.Get("EnemyHealth:Image.fillAmount"));
         Assert.Equal(75, Game.Ability<Endurance>().Value, 1);
@@ -247,6 +263,9 @@ public class JobTests
     {
         Game.Start();
         Assert.Equal("False", Game.Get("SuperMom:Transform.gameObject.activeSelf"));
+        PlayerPrefs.SetInt("Ability_SpawnSuperMom_skin0_bought", 1);
+        Game.Run("show AbilitiesShop");
+        Assert.Equal("True", Game.Get("SuperMom:Transform.gameObject.activeSelf"));
         Game.Start("Ability_SpawnSuperMom_skin0_bought=1");
         Animal superMom = Game.Ability<SpawnSuperMom>().superMom.GetComponent<Animal>();
         Assert.True(superMom.gameObject.activeSelf && superMom.mapMark.activeSelf);
@@ -262,8 +281,8 @@ public class JobTests
     {
         Game.Start("crystals=7 xp=3");
         Assert.Equal("7 3 0", Game.Get("CrystalsCounter:Text.text") + " " + Game.Get("XpCounter:Text.text") + " " + Game.Get("ScoresCounter:Text.text"));
-        Game.Start("crystals=8 xp=4", 0);
-        Assert.Equal("8 4", Game.Get("CrystalsCounter:Text.text") + " " + Game.Get("XpCounter:Text.text"));
+        Game.Start("crystals=8 xp=4 scores=6", 0);
+        Assert.Equal("8 4 6", Game.Get("CrystalsCounter:Text.text") + " " + Game.Get("XpCounter:Text.text") + " " + Game.Get("ScoresCounter:Text.text"));
     }
 
     [Fact]

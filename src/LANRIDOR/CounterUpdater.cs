@@ -30,8 +30,7 @@ namespace LANRIDOR
         {
             if (counterType == CounterType.Scores)
             {
-                // The score is always read from the GameManager, so this needs one in the scene.
-                text.text = isGame ? gm.scores.ToString() : gm.scores.ToString();
+                text.text = isGame ? gm.scores.ToString() : mm.scores.ToString();
             }
             else if (counterType == CounterType.Crystals)
             {

@@ -64,6 +64,7 @@ namespace LANRIDOR
         {
             PlayerPrefs.SetInt("crystals", crystals);
             PlayerPrefs.SetInt("xp", xp);
+            PlayerPrefs.SetInt("scores", scores);
         }
 
         /// <summary>

@@ -9,11 +9,13 @@ namespace LANRIDOR
     {
         public int crystals;
         public int xp;
+        public int scores;
 
         void Awake()
         {
             crystals = PlayerPrefs.GetInt("crystals");
             xp = PlayerPrefs.GetInt("xp");
+            scores = PlayerPrefs.GetInt("scores");
         }
     }
 }
