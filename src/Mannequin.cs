@@ -99,19 +99,19 @@ public class Mannequin : Animal
             toDestroy.AddRange(GetComponentsInChildren<Rigidbody>(true));
             toDestroy.AddRange(GetComponentsInChildren<Collider>(true));
             {
-                List<Ability> rabilities = new List<Ability>(GetComponentsInChildren<Ability>(true));
-                for (int i = 0; i < rabilities.Count; i++)
+                List<Ability> removableAbilities = new List<Ability>(GetComponentsInChildren<Ability>(true));
+                for (int i = 0; i < removableAbilities.Count; i++)
                 {
                     // Customize abilities are kept and pointed at this mannequin; the index steps
                     // back after RemoveAt so the next item is not skipped.
-                    if (rabilities[i] as CustomizeAbillity)
+                    if (removableAbilities[i] as CustomizeAbillity)
                     {
-                        rabilities[i].animal = this;
-                        rabilities.RemoveAt(i);
+                        removableAbilities[i].animal = this;
+                        removableAbilities.RemoveAt(i);
                         i--;
                     }
                 }
-                toDestroy.AddRange(rabilities.ToArray());
+                toDestroy.AddRange(removableAbilities.ToArray());
                 foreach (UnityEngine.Object o in toDestroy)
                 {
                     DestroyImmediate(o);

@@ -63,13 +63,13 @@ public class SwimAbility : MoveAbility
 	    currentSwimSpeed = Mathf.Lerp(currentSwimSpeed, swimForward ? swimSpeed : 0, Time.deltaTime * 4f);
 	    // Input y and z are swapped: stick vertical drives ascent, while forward motion comes from
 	    // the button only.
-	    Vector3 directon = new Vector3(move.moveDirection.x, move.moveDirection.z, move.moveDirection.y);
-		directon.z = swimForward ? 1 : 0;
+	    Vector3 direction = new Vector3(move.moveDirection.x, move.moveDirection.z, move.moveDirection.y);
+		direction.z = swimForward ? 1 : 0;
 		Vector3 forward = animal.transform.forward.XZ();
 		Vector3 horizontalVelocity = forward.normalized * currentSwimSpeed * moveSpeed;
-		Vector3 upVelocity = Vector3.up * directon.y * swimSpeed;
+		Vector3 upVelocity = Vector3.up * direction.y * swimSpeed;
 		Vector3 velocity = (horizontalVelocity + upVelocity) * speedMultiplyer;
-	    animal.transform.eulerAngles += Vector3.up * directon.x * rotateSpeed * refreshTime;
+	    animal.transform.eulerAngles += Vector3.up * direction.x * rotateSpeed * refreshTime;
 	    Vector3 rot = animal.transform.eulerAngles;
 	    // Euler angles are mapped from 0..360 to -180..180 so the lerp does not sweep the long way
 	    // around zero.
@@ -84,8 +84,8 @@ public class SwimAbility : MoveAbility
 	    // Pitch and roll tilt toward rotateAngles from input while yaw is kept; for example, full
 	    // up input with 30 pitches toward -30 degrees.
 	    Vector3 newRot = Vector3.Lerp(rot, animal.transform.eulerAngles.Y()
-            - Vector3.right * directon.y * rotateAngles
-            - Vector3.forward * directon.x * rotateAngles, refreshTime * 4f);
+            - Vector3.right * direction.y * rotateAngles
+            - Vector3.forward * direction.x * rotateAngles, refreshTime * 4f);
 
 	    animal.transform.eulerAngles = newRot;
 		animal.rb.velocity = velocity;
