@@ -110,7 +110,7 @@ public class BotManager : MonoBehaviour
         {
             Transform point = allysPoints.RandomItem();
 
-            GameObject ally = Instantiate(GamePrefabs.Instance.allys.RandomItem(), point.position.RandomizeXZ(2), point.rotation, botContainer);
+            Instantiate(GamePrefabs.Instance.allys.RandomItem(), point.position.RandomizeXZ(2), point.rotation, botContainer);
         }
     }
     private IEnumerator InstantiateBotsCoroutine()

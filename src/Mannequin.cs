@@ -129,13 +129,13 @@ public class Mannequin : Animal
     /// </summary>
     protected override void InitializeAbilities()
     {
-        collisionCheckers = new System.Collections.Generic.List<Ability>();
-        abilities = new System.Collections.Generic.List<Ability>(GetComponentsInChildren<Ability>(true));
+        collisionCheckers = new List<Ability>();
+        abilities = new List<Ability>(GetComponentsInChildren<Ability>(true));
         foreach (var ability in abilities)
         {
             ability.animal = this;
         }
-        abilitiesDictionary = new System.Collections.Generic.Dictionary<System.Type, Ability>();
+        abilitiesDictionary = new Dictionary<System.Type, Ability>();
         foreach (var ability in abilities)
         {
             if (!abilitiesDictionary.ContainsKey(ability.GetType()))
