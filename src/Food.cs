@@ -81,7 +81,7 @@ public class Food : MonoBehaviour
                 {
                     // Moves the food far away at once so it cannot be eaten again during the 1
                     // second before it is destroyed.
-                    transform.position = Vector3.down * -999999;
+                    transform.position = Vector3.up * 999999;
                     Destroy(gameObject, 1);
                     // The parent is destroyed slightly later, only if this was its last child.
                     if (needToDestroyParent && transform.parent.childCount == 1)

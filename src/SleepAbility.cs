@@ -29,7 +29,7 @@ public class SleepAbility : ActiveAbility
 	public override void Act ()
 	{
 		base.Act ();
-		// The large regen value is passed to Sleepinness.Regen, presumably clamped by the stat, so
+		// The large regen value is passed to Sleepinness.Regen and clamped by the stat, so
 		// a voluntary sleep at home refills sleepiness fully.
 		StartCoroutine (SleepCoroutine(10000f));
 	}
@@ -82,11 +82,11 @@ public class SleepAbility : ActiveAbility
 		// With timeScale at zero, WaitForSeconds would never finish, so the wait below counts real
 		// time instead.
 		Time.timeScale = 0;
-		UIController.Instance.ShowProgressBar (sleepSprite, 0, 1f, 5f, true);
+		UIController.Instance.ShowProgressBar (sleepSprite, 0, 1f, sleepTime, true);
 
 		float startTime = Time.realtimeSinceStartup;
-		// Six real seconds: the progress bar runs for five, plus a margin before waking.
-		while (startTime + 6f > Time.realtimeSinceStartup)
+		// Real seconds: the progress bar runs for sleepTime, plus a margin of one before waking.
+		while (startTime + sleepTime + 1f > Time.realtimeSinceStartup)
 		{
 			yield return 0;
 		}

@@ -10,7 +10,7 @@ namespace LANRIDOR
         public int currentDay;
 
         /// <summary>
-        /// Always returns day 0, so the first image is shown.
+        /// Always sets day 0, so the first image is shown.
         /// </summary>
         void GetCurrentDay()
         {
