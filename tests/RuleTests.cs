@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on: ability activation, stat bounds, shop prices and ages.
+/// The rules the game rests on: ability activation, stat bounds, shop prices and ages.
 /// </summary>
 public class RuleTests
 {

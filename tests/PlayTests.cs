@@ -4,9 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of the game, through the scene the example builds.
+/// One test for each thing the game does, played through the scene the example builds.
 /// </summary>
-public class JobTests
+public class PlayTests
 {
     [Fact]
     public void AbilityUpgradesBuyTheNextLevelAtTheCloudPriceAndSaveItPerSkin()
