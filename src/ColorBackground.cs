@@ -5,16 +5,16 @@ using UnityEngine;
 /// </summary>
 public class ColorBackground : PropertyAttribute
 {
-    public ColorBackground.MaterialColor materialColor = new ColorBackground.MaterialColor();
-    public ColorBackground.ColorType type;
+    public MaterialColor materialColor = new MaterialColor();
+    public ColorType type;
     public float spaceHeight;
     public float lineHeight;
     public float lineWidth;
     public Color lineColor = Color.red;
 
-    public ColorBackground(ColorBackground.ColorType _type)
+    public ColorBackground(ColorType type)
     {
-        this.type = _type;
+        this.type = type;
     }
 
     public enum ColorType
